@@ -1,0 +1,150 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows wear on up to four gun parts and sets Jammed when a part's health percent reaches zero or
+/// below.
+/// </summary>
+public class PartDegMB : MonoBehaviour
+{
+    public float damage = 1;
+    public PartData BarrelData;
+    public PartData MagData;
+    public PartData ReciverData;
+    public PartData StockData;
+
+    /// <summary>
+    /// Health counts down from the part's MaxThroughput by one per Degrade call, so it is measured
+    /// in shots.
+    /// </summary>
+    public float BarrelHealth;
+    public float MagHealth;
+    public float ReciverHealth;
+    public float StockHealth;
+    public int BarrelHealthPercent;
+    public int MagHealthPercent;
+    public int ReciverHealthPercent;
+    public int StockHealthPercent;
+    public int AvrgHealthPercent;
+
+    public Material Material;
+    public Color newColor;
+
+    public bool Jammed;
+    // Start is called before the first frame update
+    void Start()
+    {
+        if (BarrelData != null)
+        {
+            BarrelHealth = BarrelData.MaxThroughput;
+        }
+        if (MagData != null)
+        {
+            MagHealth = MagData.MaxThroughput;
+        }
+         if (ReciverData != null)
+        {
+            ReciverHealth = ReciverData.MaxThroughput;
+        }
+         if (StockData != null)
+        {
+            StockHealth = StockData.MaxThroughput;
+        }
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // Applies the colour worked out on the previous frame, so the material trails the health
+        // values by one frame.
+        Material.color = newColor;
+        if (BarrelData != null)
+        {
+            BarrelHealthPercent = Mathf.RoundToInt(BarrelHealth / BarrelData.MaxThroughput * 100);
+            // Alpha is one minus the health fraction: 75 percent gives an alpha of 0.25, and 0
+            // percent gives 1. Each part below overwrites this, so the last assigned part decides
+            // the alpha.
+            newColor.a = -(((float)BarrelHealthPercent / 100) - 1);
+        }
+        if (MagData != null)
+        {
+           MagHealthPercent = Mathf.RoundToInt(MagHealth / MagData.MaxThroughput * 100);
+            newColor.a = -(((float)MagHealthPercent / 100) - 1);
+        }
+         if (ReciverData != null)
+        {
+            ReciverHealthPercent = Mathf.RoundToInt(ReciverHealth / ReciverData.MaxThroughput * 100);
+            newColor.a = -(((float)ReciverHealthPercent / 100) - 1);
+        }
+         if (StockData != null)
+        {
+            StockHealthPercent = Mathf.RoundToInt(StockHealth / StockData.MaxThroughput * 100);
+            newColor.a = -(((float)StockHealthPercent / 100) - 1);
+        }
+
+        // Each check overwrites Jammed, so only the last assigned part decides it. A worn barrel
+        // is cleared again by a healthy stock later in the list.
+        if (BarrelHealthPercent <= 0 && BarrelData != null)
+        {
+            Jammed = true;
+        }
+        else if (BarrelHealthPercent > 0 && BarrelData != null)
+        {
+            Jammed = false;
+        }
+        if (MagHealthPercent <= 0 && MagData != null)
+        {
+            Jammed = true;
+        }
+        else if (MagHealthPercent > 0 && MagData != null)
+        {
+            Jammed = false;
+        }
+        if (ReciverHealthPercent <= 0 && ReciverData != null)
+        {
+            Jammed = true;
+        }
+        else if (ReciverHealthPercent > 0 && ReciverData != null)
+        {
+            Jammed = false;
+        }
+        if (StockHealthPercent <= 0 && StockData != null)
+        {
+            Jammed = true;
+        }
+        else if (StockHealthPercent > 0 && StockData != null)
+        {
+            Jammed = false;
+        }
+    }
+
+    public void Degrade()
+    {
+        // Every assigned part loses the same single point per call.
+        int x = 1;
+        if (BarrelData != null)
+        {
+            BarrelHealth -= x;
+        }
+         if (ReciverData != null)
+        {
+            ReciverHealth -= x;
+        }
+         if (MagData != null)
+        {
+            MagHealth -= x;
+        }
+         if (StockData != null)
+        {
+            StockHealth -= x;
+        }
+    }
+
+    /// <summary>
+    /// Writes the last computed colour back so the material keeps it while the component is off.
+    /// </summary>
+    public void OnDisable()
+    {
+        Material.color = newColor;
+    }
+}
