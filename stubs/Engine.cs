@@ -14,6 +14,8 @@ namespace UnityEngine
     {
         internal const float FrameTime = 0.02f;
         internal static readonly List<GameObject> objects = new List<GameObject>();
+        // Every component in the order it was added: the order in which scripts get their callbacks.
+        internal static readonly List<Component> components = new List<Component>();
         internal static bool loaded, quit;
         internal static double time;
         internal static int frame;
@@ -33,7 +35,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            objects.Clear(); queuedKeys.Clear(); held.Clear(); wentDown.Clear(); enabledActions.Clear();
+            objects.Clear(); components.Clear(); queuedKeys.Clear(); held.Clear(); wentDown.Clear(); enabledActions.Clear();
             routines.Clear(); pendingDestroys.Clear(); overlaps.Clear(); Animator.pending.Clear();
             loaded = quit = false;
             time = 0; frame = 0;
@@ -42,8 +44,7 @@ namespace UnityEngine
             Cursor.lockState = CursorLockMode.None;
         }
 
-        internal static IEnumerable<GameObject> SceneObjects() => objects.Where(o => !o.prefab && o.activeInHierarchy).ToList();
-        internal static IEnumerable<T> Live<T>() => SceneObjects().SelectMany(o => o.components.OfType<T>()).ToList();
+        internal static List<T> Live<T>() => components.OfType<T>().Where(c => !(c as Component).gameObject.prefab && (c as Component).gameObject.activeInHierarchy).ToList();
 
         internal static void Load()
         {
@@ -188,6 +189,7 @@ namespace UnityEngine
                 foreach (Transform child in go.transform.children.ToList()) DestroyNow(child.gameObject);
                 foreach (Component c in go.components.ToList()) DestroyNow(c);
                 go.transform.AttachTo(null);
+                components.Remove(go.transform);
                 go.destroyed = true;
                 objects.Remove(go);
             }
@@ -199,6 +201,7 @@ namespace UnityEngine
                     routines.RemoveAll(r => r.owner == mb);
                 }
                 c.gameObject.components.Remove(c);
+                components.Remove(c);
                 c.destroyed = true;
             }
             else obj.destroyed = true;

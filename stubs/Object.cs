@@ -66,6 +66,7 @@ namespace UnityEngine
         {
             c.gameObject = this;
             components.Add(c);
+            Engine.components.Add(c);
         }
 
         public bool activeSelf => activeSelfFlag;
