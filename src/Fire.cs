@@ -20,6 +20,9 @@ public class Fire : MonoBehaviour
     public Ray HPRay;
     public RaycastHit HPHitInfo;
 
+    public Ray LastRay;
+    public RaycastHit LastHitInfo;
+
     public TrailRenderer tracerEffect;
     /// <summary>
     /// elapsed, percentComplete and duration time the tracer hand-off: with duration 6,
@@ -87,6 +90,8 @@ public class Fire : MonoBehaviour
 
             Debug.DrawLine(SRay.origin, SHitInfo.point, Color.red, 5f);
             elapsed = 0;
+            LastRay = SRay;
+            LastHitInfo = SHitInfo;
             tracer = Instantiate(tracerEffect, SRay.origin, Quaternion.identity);
             // Of the three shots, only the standard one spawns a muzzle flash here, emitting 300
             // particles at once.
@@ -114,19 +119,10 @@ public class Fire : MonoBehaviour
         // Travel time is the hit distance divided by BulletSpeed: 50 units at a speed of 100 gives
         // 0.5 seconds. Because the distance is a float, a speed of zero gives infinity rather than
         // an exception.
-        TrailScript.duration = SHitInfo.distance/BulletSpeed;
-        TrailScript.StartPos = SRay.origin;
-        TrailScript.EndPos = SHitInfo.point;
-
-        // Each block overwrites the one before it, so the values left in place are the AP ray's
-        // origin, its hit point and its travel time.
-        TrailScript.duration = HPHitInfo.distance/BulletSpeed;
-        TrailScript.StartPos = HPRay.origin;
-        TrailScript.EndPos = HPHitInfo.point;
-
-        TrailScript.duration = APHitInfo.distance/BulletSpeed;
-        TrailScript.StartPos = APRay.origin;
-        TrailScript.EndPos = APHitInfo.point;
+        // The values handed over are those of the shot fired last.
+        TrailScript.duration = LastHitInfo.distance/BulletSpeed;
+        TrailScript.StartPos = LastRay.origin;
+        TrailScript.EndPos = LastHitInfo.point;
 
     }
     
@@ -142,6 +138,8 @@ public class Fire : MonoBehaviour
 
             Debug.DrawLine(HPRay.origin, HPHitInfo.point, Color.blue, 5f);
             elapsed = 0;
+            LastRay = HPRay;
+            LastHitInfo = HPHitInfo;
             tracer = Instantiate(tracerEffect, HPRay.origin, Quaternion.identity);
             TrailMaterialScript = tracer.GetComponent<TrailMaterialManager>();
             TrailMaterialScript.SetHP();
@@ -164,6 +162,8 @@ public class Fire : MonoBehaviour
 
             Debug.DrawLine(APRay.origin, APHitInfo.point, Color.black, 5f);
             elapsed = 0;
+            LastRay = APRay;
+            LastHitInfo = APHitInfo;
             tracer = Instantiate(tracerEffect, APRay.origin, Quaternion.identity);
 
             TrailMaterialScript = tracer.GetComponent<TrailMaterialManager>();

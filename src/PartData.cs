@@ -5,8 +5,8 @@ public class PartData : ScriptableObject
 {
     public string PartName;
     /// <summary>
-    /// Number of Degrade calls a part survives. A value of zero makes the health percent divide by
-    /// zero.
+    /// Health a part starts with; each Degrade call takes its damage off. A value of zero makes the
+    /// health percent divide by zero.
     /// </summary>
     public int MaxThroughput;
 

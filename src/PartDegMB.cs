@@ -13,8 +13,8 @@ public class PartDegMB : MonoBehaviour
     public PartData StockData;
 
     /// <summary>
-    /// Health counts down from the part's MaxThroughput by one per Degrade call, so it is measured
-    /// in shots.
+    /// Health counts down from the part's MaxThroughput by damage per Degrade call: 1 for a standard
+    /// shot, 2 for AP and 0.5 for HP.
     /// </summary>
     public float BarrelHealth;
     public float MagHealth;
@@ -120,8 +120,8 @@ public class PartDegMB : MonoBehaviour
 
     public void Degrade()
     {
-        // Every assigned part loses the same single point per call.
-        int x = 1;
+        // Every assigned part loses the damage its manager set for the round fired.
+        float x = damage;
         if (BarrelData != null)
         {
             BarrelHealth -= x;

@@ -29,38 +29,16 @@ public class PartDegManager : MonoBehaviour
 
         Debug.Log(BarrelDeg.Jammed);
         
-        // Jammed follows BarrelDeg.Jammed: that flag is either true or false, so one of the first
-        // two branches always runs and the other parts' flags are not read here.
-        if(BarrelDeg.Jammed == true)
+        // Jammed is true when any part is jammed; the stock counts only where there is one.
+        if(BarrelDeg.Jammed == true || MagDeg.Jammed == true || ReciverDeg.Jammed == true || (StockDeg != null && StockDeg.Jammed == true))
         {
             Debug.Log("1");
             Jammed = true;
             
-        } else if(BarrelDeg.Jammed == false)
+        } else
         {
             Debug.Log("2");
             Jammed = false;
-        }else if(MagDeg.Jammed == true)
-        {
-            Jammed = true;
-        }else if(MagDeg.Jammed == false)
-        {
-            Jammed = false;
-        } else if(ReciverDeg.Jammed == true)
-        {
-            Jammed = true;
-        }else if(ReciverDeg.Jammed == false)
-        {
-            Jammed = false;
-        } else if(StockDeg != null)
-        {
-           if(StockDeg.Jammed == true)
-        {
-            Jammed = true;
-        }else 
-        {
-            Jammed = false;
-        } 
         }
 
         // The parts' damage values are copied again every frame from the last damage set, so they

@@ -53,7 +53,7 @@ public class WeaponSelect : MonoBehaviour
     void Update()
     {
 
-        if (WeapNo == 1 && MakTarget != null) // Check if the target is assigned
+        if (WeapNo == 3 && MakTarget != null) // Check if the target is assigned
         {
             // Vector3.Lerp clamps its factor to 1, so a very long frame snaps straight to the
             // target.
@@ -65,7 +65,7 @@ public class WeaponSelect : MonoBehaviour
             transform.position = Vector3.Lerp(transform.position, AKMTarget.position, speed * Time.deltaTime);
         }
 
-        if (WeapNo == 3 && KSTarget != null) // Check if the target is assigned
+        if (WeapNo == 1 && KSTarget != null) // Check if the target is assigned
         {
             transform.position = Vector3.Lerp(transform.position, KSTarget.position, speed * Time.deltaTime);
         }
