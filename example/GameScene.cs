@@ -82,7 +82,7 @@ public class GameScene
         casings = new[] { "Casing", "Casing (HP)", "Casing (AP)" }.Select(n =>
         {
             var casing = Make(n);
-            casing.AddComponent<Rigidbody>().mass = 0.01f;
+            casing.AddComponent<Rigidbody>();
             return Prefab(casing);
         }).ToArray();
         flash = Make("MuzzleFlash");
@@ -296,9 +296,9 @@ public class GameScene
             var wear = carried.GetComponent<PartDegManager>();
             var cam = Camera(name + " Bench Cam", gun.transform, new Vector3(0, 0.5f, -1));
             parts.partFix = fix;
-            parts.Body = Make("Body", gun.transform);
-            parts.Barell = Make("Barrel", gun.transform);
-            parts.Mag = Make("Mag", gun.transform);
+            parts.Body = Make(gun.name + " Body", gun.transform);
+            parts.Barell = Make(gun.name + " Barrel", gun.transform);
+            parts.Mag = Make(gun.name + " Mag", gun.transform);
             fix.Body = wear.ReciverDeg.gameObject;
             fix.BodyMat = wear.ReciverDeg.Material;
             fix.Barrel = wear.BarrelDeg.gameObject;
@@ -307,7 +307,7 @@ public class GameScene
             fix.MagMat = wear.MagDeg.Material;
             if (wear.StockDeg != null)
             {
-                parts.Stock = Make("Stock", gun.transform);
+                parts.Stock = Make(gun.name + " Stock", gun.transform);
                 fix.Stock = wear.StockDeg.gameObject;
                 fix.StockMat = wear.StockDeg.Material;
             }
@@ -361,7 +361,7 @@ public class GameScene
         Wire(Dropdowns.AddComponent<DropdownSample>(), ("text", label), ("dropdownWithoutPlaceholder", plain), ("dropdownWithPlaceholder", withPlaceholder));
     }
 
-    /// <summary>Runs one typed command; returns an error message, or null when it ran.</summary>
+    /// <summary>Runs one typed command; returns what to print instead of the status line, if anything.</summary>
     public string Run(string line)
     {
         string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -389,8 +389,12 @@ public class GameScene
                     if (words[0] == "click") target.SendMessage(args[1]);
                     else target.GetComponent<TMP_Dropdown>().value = int.Parse(args[1]);
                     break;
+                case "show":
+                    string name = string.Join(" ", args);
+                    List<Transform> found = EngineHost.Live<Transform>().Where(t => t.name == name).ToList();
+                    return found.Count == 0 ? $"no active object named {name}" : string.Join("\n", found.Select(Describe));
                 default:
-                    return $"unknown command: {line} (commands: press, hold, release KEY...; look DX DY; wait SECONDS; click OBJECT METHOD; select OBJECT N)";
+                    return $"unknown command: {line} (commands: press, hold, release KEY...; look DX DY; wait SECONDS; click OBJECT METHOD; select OBJECT N; show OBJECT)";
             }
         }
         catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is NullReferenceException)
@@ -399,6 +403,18 @@ public class GameScene
         }
         EngineHost.RunFrame();
         return null;
+    }
+
+    /// <summary>What the status line leaves out: where an object is and what its parts hold.</summary>
+    static string Describe(Transform t)
+    {
+        string text = $"{t.name}: pos={t.position} forward={t.forward}";
+        if (t.GetComponent<TextMeshProUGUI>() is TextMeshProUGUI label) text += $" text=\"{label.text}\"";
+        if (t.GetComponent<ParticleSystem>() is ParticleSystem particles) text += $" particles={particles.particleCount}";
+        if (t.GetComponent<Rigidbody>() is Rigidbody body) text += $" velocity={body.velocity}";
+        if (t.GetComponent<Renderer>() is Renderer renderer) text += $" material={renderer.material?.name}";
+        if (t.GetComponent<TrailRenderer>() is TrailRenderer trail) text += $" points={trail.positionCount}";
+        return text;
     }
 
     public CinemachineVirtualCamera LiveCamera =>
