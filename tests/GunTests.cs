@@ -50,12 +50,13 @@ public class GunTests : PlayTest
     [Fact]
     public void MakarovFiresOnceAPress()
     {
-        Run("press 3", "wait 0.5", "press z", "press z", "press f", "hold leftButton", "wait 0.5", "release leftButton");
+        Run("press 3", "wait 0.5", "press z", "press x", "press f", "hold leftButton", "wait 0.5", "release leftButton");
         Assert.Equal(1, Shots("Makarov"));
         Run("press leftButton");
         Assert.Equal(2, Shots("Makarov"));
+        Assert.Equal(new[] { "Material HP", "Material Standard" }, Log.Split('\n').Where(l => l.StartsWith("Material")));
         Assert.Null(Scene.Makarov.GetComponent<FireNEWmak>().ChamberShell);
-        Assert.Equal(2, Live("Casing(Clone)"));
+        Assert.Equal(1, Live("Casing (HP)(Clone)"));
     }
 
     [Fact]
