@@ -309,7 +309,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime => Engine.FrameTime;
-        public static float fixedDeltaTime => Engine.FrameTime;
         public static float time => (float)Engine.time;
     }
 
@@ -356,15 +355,15 @@ namespace StandIn
     {
         public const float FrameTime = Engine.FrameTime;
 
-        /// <summary>Empties the scene; objects made after this are the scene being built, with no callbacks until it is loaded.</summary>
+        /// <summary>
+        /// Empties the scene; objects made after this are the scene being built, with no callbacks until
+        /// the first frame loads it (Awake and OnEnable as at a scene load).
+        /// </summary>
         public static void Reset(int seed = 0)
         {
             Engine.Reset();
             Random.InitState(seed);
         }
-
-        /// <summary>Ends the build: Awake and OnEnable as at a scene load. The first frame does this too.</summary>
-        public static void LoadScene() { if (!Engine.loaded) Engine.Load(); }
 
         /// <summary>Makes the object a prefab asset, out of the scene.</summary>
         public static void MakePrefab(GameObject asset)

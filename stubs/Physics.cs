@@ -77,8 +77,8 @@ namespace UnityEngine
         public Vector3 velocity;
         public Vector3 angularVelocity;
 
-        public void AddForce(Vector3 force) => velocity += force / mass * Time.fixedDeltaTime;
-        public void AddTorque(Vector3 torque) => angularVelocity += torque / mass * Time.fixedDeltaTime;
+        public void AddForce(Vector3 force) => velocity += force / mass * Engine.FrameTime;
+        public void AddTorque(Vector3 torque) => angularVelocity += torque / mass * Engine.FrameTime;
 
         public void AddForceAtPosition(Vector3 force, Vector3 position)
         {
