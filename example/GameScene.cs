@@ -361,7 +361,7 @@ public class GameScene
         Wire(Dropdowns.AddComponent<DropdownSample>(), ("text", label), ("dropdownWithoutPlaceholder", plain), ("dropdownWithPlaceholder", withPlaceholder));
     }
 
-    /// <summary>Runs one typed command; returns what to print instead of the status line, if anything.</summary>
+    /// <summary>Runs one typed command; returns an error to print instead of the status line, or null.</summary>
     public string Run(string line)
     {
         string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -392,7 +392,9 @@ public class GameScene
                 case "show":
                     string name = string.Join(" ", args);
                     List<Transform> found = EngineHost.Live<Transform>().Where(t => t.name == name).ToList();
-                    return found.Count == 0 ? $"no active object named {name}" : string.Join("\n", found.Select(Describe));
+                    if (found.Count == 0) return $"no active object named {name}";
+                    found.ForEach(t => Console.WriteLine(Describe(t)));
+                    return null;
                 default:
                     return $"unknown command: {line} (commands: press, hold, release KEY...; look DX DY; wait SECONDS; click OBJECT METHOD; select OBJECT N; show OBJECT)";
             }
@@ -434,7 +436,7 @@ public class GameScene
             "t={0:F2} cam={1} gun={2} chamber={3} primed={4} mag={5} durability={6} jammed={7} pos={8} heading={9:F0} pitch={10:F0} cursor={11}/{12} workbench={13}",
             Time.time, LiveCamera?.name, gun.name, chamber == null ? "empty" : chamber.name, Read(fire, "Primed"),
             ((List<GameObject>)Read(mag, "BulletList")).Count, wear.AvgDurability, wear.Jammed, Player.transform.position,
-            Math.Atan2(heading.x, heading.z) * 180 / Math.PI, Math.Asin(-view.y) * 180 / Math.PI,
+            Math.Round(Math.Atan2(heading.x, heading.z) * 180 / Math.PI) + 0.0, Math.Round(Math.Asin(-view.y) * 180 / Math.PI) + 0.0,
             Cursor.visible ? "shown" : "hidden", Cursor.lockState, WorkBench.GetComponent<WorkBenchInteract>().InWorkBench);
     }
 }

@@ -13,8 +13,8 @@ public static class Program
         while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
         {
             if (line.Trim().Length == 0) continue;
-            string shown = scene.Run(line);
-            Console.WriteLine(shown ?? scene.Status());
+            string error = scene.Run(line);
+            Console.WriteLine(error ?? scene.Status());
         }
     }
 }
