@@ -12,10 +12,11 @@ using UnityEngine;
 
 public class GameScene
 {
-    public GameObject Player, FaceCam, GunAnch, AKM, KS, Makarov, Rifle, WorkBench, WeaponSelectRig, MainMenu, Dropdowns;
+    public GameObject Player, FaceCam, GunAnch, AKM, KS, Makarov, WorkBench, WeaponSelectRig;
     public GameObject[] Targets;
-    public GunCheck GunCheck;
 
+
+    GunCheck gunCheck;
     GameObject bullet, flash, sparks, tracer;
     GameObject[] casings;
 
@@ -123,13 +124,13 @@ public class GameScene
         }).ToArray();
 
         // The hitscan rifle shoots along -forward, so it stands turned away from the targets.
-        Rifle = Make("Rifle", null, new Vector3(-5, 1.5f, 2));
-        var origin = Make("RaycastOrigin", Rifle.transform, Vector3.zero, Quaternion.Euler(0, 180, 0));
-        var muzzle = Make("MuzzleSpawn", Rifle.transform, new Vector3(0, 0, 0.5f));
-        Wire(Rifle.AddComponent<Fire>(), ("RaycastOrigin", origin.transform), ("tracerEffect", tracer.GetComponent<TrailRenderer>()),
+        var rifle = Make("Rifle", null, new Vector3(-5, 1.5f, 2));
+        var origin = Make("RaycastOrigin", rifle.transform, Vector3.zero, Quaternion.Euler(0, 180, 0));
+        var muzzle = Make("MuzzleSpawn", rifle.transform, new Vector3(0, 0, 0.5f));
+        Wire(rifle.AddComponent<Fire>(), ("RaycastOrigin", origin.transform), ("tracerEffect", tracer.GetComponent<TrailRenderer>()),
             ("tracer", tracer.GetComponent<TrailRenderer>()), ("MuzzleFlash", flash.GetComponent<ParticleSystem>()), ("MuzzleSpawn", muzzle),
-            ("EjectionGO", Ejection(Rifle.transform)), ("BulletSpeed", 100));
-        Rifle.AddComponent<MuzzleFlash>();
+            ("EjectionGO", Ejection(rifle.transform)), ("BulletSpeed", 100));
+        rifle.AddComponent<MuzzleFlash>();
     }
 
     GameObject Ejection(Transform gun)
@@ -150,7 +151,7 @@ public class GameScene
         var input = Player.AddComponent<InputManager>();
         var camswap = Player.AddComponent<Camswap>();
         var swap = Player.AddComponent<WeaponSwap>();
-        GunCheck = Player.AddComponent<GunCheck>();
+        gunCheck = Player.AddComponent<GunCheck>();
         var disabler = Player.AddComponent<PlayerDisabler>();
         Player.AddComponent<UIManager>();
 
@@ -202,10 +203,10 @@ public class GameScene
         swap.ADSBufferTime = 0.2f;
         swap.AnchChild = AKM.transform;
         swap.AnchChildGO = AKM;
-        GunCheck.AKM = AKM;
-        GunCheck.Makarov = Makarov;
-        GunCheck.KS = KS;
-        GunCheck.GunAnch = GunAnch;
+        gunCheck.AKM = AKM;
+        gunCheck.Makarov = Makarov;
+        gunCheck.KS = KS;
+        gunCheck.GunAnch = GunAnch;
         disabler.AKM = AKM;
         disabler.Mak = Makarov;
         disabler.KS = KS;
@@ -248,7 +249,7 @@ public class GameScene
         var magSwap = gun.AddComponent<MagSwap>();
         magSwap.MagParent = anchor;
         magSwap.MagHolder = magHolder;
-        magSwap.GunCheck = GunCheck;
+        magSwap.GunCheck = gunCheck;
         EngineHost.AnimationEvents(animator, "Cock", "CycleChamberLogic");
         EngineHost.AnimationEvents(animator, "Reload", "ReloadLogic");
         return gun;
@@ -263,7 +264,7 @@ public class GameScene
             var mag = Make(gun.name + " Mag " + i, i == 1 ? anchor : holder);
             Wire(mag.AddComponent<TMag>(), ("Bullet1", rounds[0]), ("Bullet2", rounds[1]), ("Bullet3", rounds[2]),
                 ("MaxAmmoCount", size), ("MagParent", anchor));
-            Wire(mag.AddComponent<MagEnabler>(), ("MagParent", anchor), ("GunCheck", GunCheck));
+            Wire(mag.AddComponent<MagEnabler>(), ("MagParent", anchor), ("GunCheck", gunCheck));
             return mag;
         }).ToArray();
         // Added after the magazines, so each frame a magazine counts its rounds before its manager reads them.
@@ -340,8 +341,8 @@ public class GameScene
 
     void BuildMenuAndExtras()
     {
-        MainMenu = Make("MainMenu");
-        var menu = MainMenu.AddComponent<MenuCamManager>();
+        var mainMenu = Make("MainMenu");
+        var menu = mainMenu.AddComponent<MenuCamManager>();
         menu.Menu = Camera("MenuCam", null, new Vector3(0, 3, -5));
         menu.Main = FaceCam.GetComponent<CinemachineVirtualCamera>();
         menu.PlayerDisabler = Player.GetComponent<PlayerDisabler>();
@@ -353,12 +354,12 @@ public class GameScene
         Make("Flag", null, new Vector3(3, 2, 10)).AddComponent<RotationOffset>();
         Make("Roller").AddComponent<NewBehaviourScript>().percent = 30;
 
-        Dropdowns = Make("DropdownSample");
-        var label = Make("Label", Dropdowns.transform).AddComponent<TextMeshProUGUI>();
-        var plain = Make("Dropdown", Dropdowns.transform).AddComponent<TMP_Dropdown>();
-        var withPlaceholder = Make("DropdownWithPlaceholder", Dropdowns.transform).AddComponent<TMP_Dropdown>();
+        var dropdowns = Make("DropdownSample");
+        var label = Make("Label", dropdowns.transform).AddComponent<TextMeshProUGUI>();
+        var plain = Make("Dropdown", dropdowns.transform).AddComponent<TMP_Dropdown>();
+        var withPlaceholder = Make("DropdownWithPlaceholder", dropdowns.transform).AddComponent<TMP_Dropdown>();
         withPlaceholder.value = -1;
-        Wire(Dropdowns.AddComponent<DropdownSample>(), ("text", label), ("dropdownWithoutPlaceholder", plain), ("dropdownWithPlaceholder", withPlaceholder));
+        Wire(dropdowns.AddComponent<DropdownSample>(), ("text", label), ("dropdownWithoutPlaceholder", plain), ("dropdownWithPlaceholder", withPlaceholder));
     }
 
     /// <summary>Runs one typed command; returns an error to print instead of the status line, or null.</summary>
