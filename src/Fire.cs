@@ -94,9 +94,10 @@ public class Fire : MonoBehaviour
             LastHitInfo = SHitInfo;
             tracer = Instantiate(tracerEffect, SRay.origin, Quaternion.identity);
             // Of the three shots, only the standard one spawns a muzzle flash here, emitting 300
-            // particles at once.
-            MuzzleFlash = Instantiate(MuzzleFlash, MuzzleSpawn.transform.position, MuzzleSpawn.transform.rotation);
-            MuzzleFlash.Emit(300);
+            // particles at once; the flash is removed a second later.
+            ParticleSystem flash = Instantiate(MuzzleFlash, MuzzleSpawn.transform.position, MuzzleSpawn.transform.rotation);
+            flash.Emit(300);
+            Destroy(flash.gameObject, 1f);
            
          
             TrailMaterialScript = tracer.GetComponent<TrailMaterialManager>();

@@ -81,7 +81,8 @@ public class FireNEWakm : MonoBehaviour
         Debug.Log("FIVE BIG BOOOOOOOOOOMS");
         fireON = true;
         // FireStop only clears fireON, so the loop ends at its next check, up to 0.25 seconds
-        // later. Calling FireGun while a loop is still running starts a second coroutine.
+        // later. A loop still running is stopped first, so only one loop fires.
+        StopAllCoroutines();
         StartCoroutine(FireLoopAKM());
     }
 
@@ -196,7 +197,7 @@ public class FireNEWakm : MonoBehaviour
             // Wear depends on the round type: standard rounds pass the base damage to each part,
             // HP rounds half of it and AP rounds double.
             PartDegMang.DegradeStandard();
-            Destroy(MuzzleFlash, 1f);
+            Destroy(MuzzleFlash.gameObject, 1f);
     }
     
     public void FireHP()
@@ -216,6 +217,7 @@ public class FireNEWakm : MonoBehaviour
 
             ParticleSystem MuzzleFlash = Instantiate(MuzzleFlashPref, MuzzleSpawn.transform.position, MuzzleSpawn.transform.rotation);
             MuzzleFlash.Emit(100);
+            Destroy(MuzzleFlash.gameObject, 1f);
 
     // Check if the BulletScript component is attached
     if (bulletScript != null)
@@ -248,6 +250,7 @@ public class FireNEWakm : MonoBehaviour
 
        ParticleSystem MuzzleFlash = Instantiate(MuzzleFlashPref, MuzzleSpawn.transform.position, MuzzleSpawn.transform.rotation);
             MuzzleFlash.Emit(100);
+            Destroy(MuzzleFlash.gameObject, 1f);
 
     // Check if the BulletScript component is attached
     if (bulletScript != null)

@@ -183,7 +183,7 @@ public class FireNEWks : MonoBehaviour
 
         newFlash.Emit(100);
 
-        Destroy(newFlash, 1);
+        Destroy(newFlash.gameObject, 1);
         PartDegMang.DegradeStandard();
     }
 

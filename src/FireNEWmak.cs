@@ -166,7 +166,7 @@ public class FireNEWmak : MonoBehaviour
         }
         Destroy(bullet, bulletLifetime);
 
-        Destroy(newFlash, 1);
+        Destroy(newFlash.gameObject, 1);
         PartDegMang.DegradeStandard();
     }
 
@@ -193,7 +193,7 @@ public class FireNEWmak : MonoBehaviour
         }
         Destroy(bullet, bulletLifetime);
 
-        Destroy(newFlash, 1);
+        Destroy(newFlash.gameObject, 1);
         // Each round type calls its own degrade method on PartDegManager.
         PartDegMang.DegradeHP();
     }
@@ -221,7 +221,7 @@ public class FireNEWmak : MonoBehaviour
         }
         Destroy(bullet, bulletLifetime);
 
-        Destroy(newFlash, 1);
+        Destroy(newFlash.gameObject, 1);
         PartDegMang.DegradeAP();
     }
 

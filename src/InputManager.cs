@@ -41,8 +41,8 @@ public class InputManager : MonoBehaviour
         onFoot.Weapon2.performed += ctx => WS.InputWeapon2();
         onFoot.Weapon3.performed += ctx => WS.InputWeapon3();
         // MagSwap is only assigned in FixedUpdate, so a reload pressed before the first physics
-        // step has no target.
-        onFoot.ReloadMag.performed += ctx => MagSwap.Reload();
+        // step, or with no MagSwap on the gun in hand, does nothing.
+        onFoot.ReloadMag.performed += ctx => { if (MagSwap != null) MagSwap.Reload(); };
         onFoot.CockGun.performed += ctx => GC._CockCheck();
         onFoot.Interact.performed += ctx => WorkBench.Interact();
         onFoot.Menu.performed += ctx => camManager.SwitchToMenu();

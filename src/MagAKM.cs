@@ -41,7 +41,7 @@ public class MagAKM : MonoBehaviour
             active = false;
         }
       
-      // AmmoCount is refreshed only here, so after an add or a remove it lags by up to one frame.
+      // AmmoCount is refreshed here and after every add or remove, so it never lags the array.
       AmmoCount = Bullets.Length;
        
        if(Input.GetKeyDown(KeyCode.Z) && active == true && AmmoCount < MaxAmmoCount && active == true)
@@ -59,7 +59,7 @@ public class MagAKM : MonoBehaviour
         AddBullet3();
        }
 
-       if(Input.GetKeyDown(KeyCode.V))
+       if(Input.GetKeyDown(KeyCode.V) && active == true)
        {
         RemoveBullet();
        }
@@ -72,18 +72,21 @@ public class MagAKM : MonoBehaviour
     {
         BulletList.Add(Bullet1);
         Bullets = BulletList.ToArray();
+        AmmoCount = Bullets.Length;
     }
 
     public void AddBullet2()
     {
         BulletList.Add(Bullet2);
         Bullets = BulletList.ToArray();
+        AmmoCount = Bullets.Length;
     }
 
     public void AddBullet3()
     {
         BulletList.Add(Bullet3);
         Bullets = BulletList.ToArray();
+        AmmoCount = Bullets.Length;
     }
 
     public void RemoveBullet()
@@ -94,6 +97,7 @@ public class MagAKM : MonoBehaviour
         }
         BulletList.RemoveAt(BulletList.Count - 1);
         Bullets = BulletList.ToArray();
+        AmmoCount = Bullets.Length;
     }
 
 

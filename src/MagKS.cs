@@ -49,6 +49,7 @@ public class MagKS : MonoBehaviour
          BulletList.Add(Bullet1);
             // The array is rebuilt after every change so that Bullets always mirrors BulletList.
             Bullets = BulletList.ToArray();
+            AmmoCount = Bullets.Length;
             
       }
 
@@ -56,6 +57,7 @@ public class MagKS : MonoBehaviour
       {
          BulletList.Add(Bullet2);
             Bullets = BulletList.ToArray();
+            AmmoCount = Bullets.Length;
             
       }
 
@@ -63,6 +65,7 @@ public class MagKS : MonoBehaviour
       {
          BulletList.Add(Bullet3);
             Bullets = BulletList.ToArray();
+            AmmoCount = Bullets.Length;
             
       }
 
@@ -73,6 +76,7 @@ public class MagKS : MonoBehaviour
          BulletList.RemoveAt(BulletList.Count-1);
          }
             Bullets = BulletList.ToArray();
+            AmmoCount = Bullets.Length;
             
       }
 }

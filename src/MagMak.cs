@@ -40,8 +40,7 @@ public class MagMak : MonoBehaviour
         {
         }
 
-       // Each key is checked against the count at the start of the frame, so pressing Z, X and C
-       // together can load past MaxAmmoCount.
+       // Each add refreshes AmmoCount, so pressing Z, X and C together stops at MaxAmmoCount.
        if (Input.GetKeyDown(KeyCode.Z) && active && AmmoCount < MaxAmmoCount)
         {
            AddBullet1();
@@ -55,8 +54,8 @@ public class MagMak : MonoBehaviour
            AddBullet3();
         }
 
-        // Unloading ignores active, so V empties every magazine in the scene at once.
-        if (Input.GetKeyDown(KeyCode.V))
+        // Unloading, like loading, only works on a magazine under MagParent.
+        if (Input.GetKeyDown(KeyCode.V) && active)
         {
             RemoveBullet();
         }
@@ -66,6 +65,7 @@ public class MagMak : MonoBehaviour
       {
          BulletList.Add(Bullet1);
             Bullets = BulletList.ToArray();
+            AmmoCount = Bullets.Length;
             
       }
 
@@ -73,6 +73,7 @@ public class MagMak : MonoBehaviour
       {
          BulletList.Add(Bullet2);
             Bullets = BulletList.ToArray();
+            AmmoCount = Bullets.Length;
             
       }
 
@@ -80,6 +81,7 @@ public class MagMak : MonoBehaviour
       {
          BulletList.Add(Bullet3);
             Bullets = BulletList.ToArray();
+            AmmoCount = Bullets.Length;
             
       }
 
@@ -91,6 +93,7 @@ public class MagMak : MonoBehaviour
          BulletList.RemoveAt(BulletList.Count-1);
          }
             Bullets = BulletList.ToArray();
+            AmmoCount = Bullets.Length;
             
       }
 }

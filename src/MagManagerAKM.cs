@@ -35,6 +35,7 @@ public class MagManagerAKM : MonoBehaviour
     public void FireWeapon()
     {
         fireON = true;
+        StopAllCoroutines();
         StartCoroutine(FireLoopAKM());
     }
     // Start is called before the first frame update

@@ -82,13 +82,13 @@ public class PartDegMB : MonoBehaviour
             newColor.a = -(((float)StockHealthPercent / 100) - 1);
         }
 
-        // Each check overwrites Jammed, so only the last assigned part decides it. A worn barrel
-        // is cleared again by a healthy stock later in the list.
+        // The first check sets or clears Jammed and the others only set it, so any assigned part
+        // worn to zero jams.
         if (BarrelHealthPercent <= 0 && BarrelData != null)
         {
             Jammed = true;
         }
-        else if (BarrelHealthPercent > 0 && BarrelData != null)
+        else
         {
             Jammed = false;
         }
@@ -96,25 +96,13 @@ public class PartDegMB : MonoBehaviour
         {
             Jammed = true;
         }
-        else if (MagHealthPercent > 0 && MagData != null)
-        {
-            Jammed = false;
-        }
         if (ReciverHealthPercent <= 0 && ReciverData != null)
         {
             Jammed = true;
         }
-        else if (ReciverHealthPercent > 0 && ReciverData != null)
-        {
-            Jammed = false;
-        }
         if (StockHealthPercent <= 0 && StockData != null)
         {
             Jammed = true;
-        }
-        else if (StockHealthPercent > 0 && StockData != null)
-        {
-            Jammed = false;
         }
     }
 

@@ -27,7 +27,7 @@ public class TargetHit : ShootableObject
         // The force is applied at the hit point, so off-centre hits also spin the target.
         GetComponent<Rigidbody>().AddForceAtPosition(hit.transform.forward * impactForce, hit.point);
 
-        Destroy(particles, 2f);
+        Destroy(particles.gameObject, 2f);
         
     }
 }

@@ -154,15 +154,18 @@ public class WeaponSwap : MonoBehaviour
     public void InputWeapon1()
     {
 
+        StopAllCoroutines();
         StartCoroutine(Gun1R());
     }
     public void InputWeapon2()
     {
 
+        StopAllCoroutines();
         StartCoroutine(Gun2R());
     }
     public void InputWeapon3()
     {
+        StopAllCoroutines();
         StartCoroutine(Gun3R());
     }
 
@@ -174,8 +177,8 @@ public class WeaponSwap : MonoBehaviour
     {
         WeaponIsBeingSwapped = true;
         yield return new WaitForSeconds(ADSBufferTime);
-        // Presses made during the delay start their own coroutines, so several swaps can run one
-        // after another.
+        // A press made during the delay stops this coroutine and starts its own, so only the
+        // last swap asked for runs.
         Gun1();
         yield return new WaitForSeconds(ADSBufferTime);
         WeaponIsBeingSwapped = false;

@@ -27,8 +27,8 @@ namespace UnityEngine
         internal static Vector2 queuedMouse, mouseDelta;
         internal static readonly List<InputAction> enabledActions = new List<InputAction>();
 
-        class Routine { public MonoBehaviour owner; public IEnumerator body; public double resumeAt; public int afterFrame; }
-        static readonly List<Routine> routines = new List<Routine>();
+        internal class Routine { public MonoBehaviour owner; public IEnumerator body; public double resumeAt; public int afterFrame; }
+        internal static readonly List<Routine> routines = new List<Routine>();
         static readonly Dictionary<Object, double> pendingDestroys = new Dictionary<Object, double>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         static HashSet<(Collider, Collider)> overlaps = new HashSet<(Collider, Collider)>();
@@ -247,7 +247,7 @@ namespace UnityEngine
             PhysicsStep();
             CallAll("Update");
             foreach (Routine r in routines.ToList())
-                if (r.afterFrame < frame && time + 1e-6 >= r.resumeAt && !Step(r)) routines.Remove(r);
+                if (routines.Contains(r) && r.afterFrame < frame && time + 1e-6 >= r.resumeAt && !Step(r)) routines.Remove(r);
             Animator.Step();
             CallAll("LateUpdate");
             foreach (var pair in pendingDestroys.Where(p => p.Value <= time + 1e-6).ToList())

@@ -160,6 +160,7 @@ namespace UnityEngine
         internal bool awoken, started, on;
 
         public void StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
+        public void StopAllCoroutines() => Engine.routines.RemoveAll(r => r.owner == this);
     }
 
     public sealed class WaitForSeconds

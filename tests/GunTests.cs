@@ -19,6 +19,7 @@ public class GunTests : PlayTest
         Assert.Equal(new[] { "AKM (7.62×39mm)", "AKM (7.62×39mm) (Hollow)", "AKM (7.62×39mm) (AP)" }, Rounds(Scene.AKM).Select(r => r.name));
         Run("press v");
         Assert.Equal(2, Rounds(Scene.AKM).Count);
+        Assert.DoesNotContain("Exception", Log);
     }
 
     [Fact]
@@ -43,8 +44,16 @@ public class GunTests : PlayTest
         Assert.Equal(1, Live("Casing (AP)(Clone)"));
         Assert.Equal(1, Live("Casing (HP)(Clone)"));
         Assert.Equal(1, Live("Casing(Clone)"));
-        Assert.Equal(3, Live("MuzzleFlash(Clone)"));
+        Assert.Equal(2, Live("MuzzleFlash(Clone)"));
         Assert.True(Logged("No Ammo") >= 1);
+    }
+
+    [Fact]
+    public void PressingAgainWithinAQuarterSecondKeepsOneFireLoop()
+    {
+        for (int i = 0; i < 6; i++) Run("press z");
+        Run("press f", "hold leftButton", "wait 0.1", "release leftButton", "hold leftButton", "wait 0.6");
+        Assert.Equal(4, Shots("AKM"));
     }
 
     [Fact]
@@ -105,12 +114,15 @@ public class GunTests : PlayTest
     }
 
     [Fact]
-    public void LoadingStopsAtTheMagazineSizeAndSkipsMagazinesAwayFromTheGun()
+    public void LoadingStopsAtTheMagazineSizeAndKeysSkipMagazinesAwayFromTheGun()
     {
         Run("press 3", "wait 0.5");
         for (int i = 0; i < 10; i++) Run("press z");
         Assert.Equal(8, Rounds(Scene.Makarov).Count);
         Assert.Empty(Scene.Makarov.GetComponent<MagSwap>().Mags[1].GetComponent<MagMak>().BulletList);
+
+        Run("hold r", "press v", "release r");
+        Assert.Equal(8, Scene.Makarov.GetComponent<MagSwap>().Mags[0].GetComponent<MagMak>().BulletList.Count);
     }
 
     [Fact]

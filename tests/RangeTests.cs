@@ -20,6 +20,9 @@ public class RangeTests : PlayTest
         Run("press c", "press f", "press leftButton", "wait 0.4");
         Assert.Equal(3, Live("Sparks(Clone)"));
         Assert.True(Velocity(1).z > 0);
+
+        Run("wait 2");
+        Assert.Equal(0, Live("Sparks(Clone)"));
     }
 
     [Fact]
