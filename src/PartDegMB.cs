@@ -109,22 +109,21 @@ public class PartDegMB : MonoBehaviour
     public void Degrade()
     {
         // Every assigned part loses the damage its manager set for the round fired.
-        float x = damage;
         if (BarrelData != null)
         {
-            BarrelHealth -= x;
+            BarrelHealth -= damage;
         }
          if (ReciverData != null)
         {
-            ReciverHealth -= x;
+            ReciverHealth -= damage;
         }
          if (MagData != null)
         {
-            MagHealth -= x;
+            MagHealth -= damage;
         }
          if (StockData != null)
         {
-            StockHealth -= x;
+            StockHealth -= damage;
         }
     }
 
